@@ -17,7 +17,7 @@ public class LoadMyAd:MonoBehaviour
     public UICtrl ui;
 
 
-    string fileUrl = "http://203.0.113.10/lv1/ball/";
+    public string fileUrl = "http://203.0.113.10/lv1/ball/";
 
     void Start()
     {
