@@ -73,6 +73,7 @@ public static class Scenes
         ui.tapTxt = Add<Text>("TapText", canvas.transform).gameObject;
         ui.timePanel = Make("TimePanel", canvas.transform);
         ui.timeTxt = Add<Text>("Time", ui.timePanel.transform);
+        ui.timePanel.SetActive(false);
         ui.overPanel = Make("EndScreen", canvas.transform);
         ui.overScoreTxt = Add<Text>("Score", ui.overPanel.transform);
         ui.bestTxt = Add<Text>("Best", ui.overPanel.transform);
@@ -96,7 +97,7 @@ public static class Scenes
         }).ToArray();
 
         GameObject roadCG = Piece<RoadCG>(1);
-        Box("FrontBlock", roadCG.transform, 0, -0.3f, 0, "FrontBlock", new Vector3(1, 0.4f, 0.1f), true);
+        Box("FrontBlock", roadCG.transform, 0, -1.1f, 0, "FrontBlock", new Vector3(1, 2, 0.1f), true);
         GameObject roadDrop = Piece<RoadDrop>(2);
         for (int i = 0; i < 6; i += 2) { Tile(roadDrop.transform, -1, i + 0.5f, "Drop"); Tile(roadDrop.transform, 1, i + 1.5f, "Drop"); }
         GameObject groupCG = Piece<GroupCG>(3, false), groupUp = Piece<GroupUp>(4, false), orderCG = Piece<OrderCG>(5, false);
@@ -141,6 +142,7 @@ public static class Scenes
         if (ui.timePanel.activeInHierarchy) status += " | big " + ui.timeTxt.text;
         if (ui.overPanel.activeInHierarchy) status += $" | END score {ui.overScoreTxt.text} best {ui.bestTxt.text} [Restart]";
         if (ui.adPanel.activeInHierarchy) status += " | AD [AdImage] [AdClose]";
+        foreach (RemoveTxt pop in Object.FindObjectsOfType<RemoveTxt>()) status += " | pop +" + pop.score;
         return status;
     }
 

@@ -88,7 +88,7 @@ namespace UnityEngine
             {
                 any = false;
                 List<MonoBehaviour> list = Object.FindObjectsOfType<MonoBehaviour>().ToList();
-                foreach (MonoBehaviour b in list.Where(b => !b.awoken)) { b.awoken = any = true; Send(b, "Awake"); }
+                Wake(list);
                 foreach (MonoBehaviour b in list.Where(b => !b.started && !b.destroyed)) { b.started = any = true; Send(b, "Start"); }
             }
             Each("FixedUpdate");
@@ -106,6 +106,12 @@ namespace UnityEngine
             foreach (var d in due) Kill(d.target);
             frames++;
             fire = false;
+        }
+
+        /// <summary>Awake, once, for the new behaviours of active objects in the scene.</summary>
+        internal static void Wake(IEnumerable<MonoBehaviour> list)
+        {
+            foreach (MonoBehaviour b in list.Where(b => !b.awoken).ToList()) { b.awoken = true; Send(b, "Awake"); }
         }
 
         static void Each(string message)
@@ -193,7 +199,7 @@ namespace UnityEngine
                 return b;
             }
             Type t = value?.GetType();
-            if (t == null || !t.IsClass || !t.IsSerializable || t.Assembly == typeof(object).Assembly) return value;
+            if (t == null || !t.IsClass || (t.Attributes & TypeAttributes.Serializable) == 0 || t.Assembly == typeof(object).Assembly) return value;
             object copy = Clone(value);
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 f.SetValue(copy, Remap(f.GetValue(copy), map));
@@ -213,7 +219,12 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
 
         public static void Destroy(Object obj, float t = 0) => Engine.destroys.Add((obj, Engine.time + t));
-        public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Copy((GameObject)(Object)original);
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            GameObject copy = Engine.Copy((GameObject)(Object)original);
+            Engine.Wake(copy.activeInHierarchy ? copy.GetComponentsInChildren<MonoBehaviour>() : new MonoBehaviour[0]);
+            return (T)(Object)copy;
+        }
         public static T[] FindObjectsOfType<T>() =>
             Engine.objects.Where(g => g.activeInHierarchy && !g.transform.Root().gameObject.isPrefab).SelectMany(g => g.components.OfType<T>()).ToArray();
     }
