@@ -7,10 +7,12 @@ public class GroupCG:MonoBehaviour
 {
     GameObject player;
     bool have = false;
+    bool offset;
     void Start()
     {
         player = GameObject.FindWithTag("Ball");
-        if (!Global.inSpeed)
+        offset = !Global.inSpeed;
+        if (offset)
         {
             initPos();
         }
@@ -27,7 +29,7 @@ public class GroupCG:MonoBehaviour
         {
             have = true;
             //播放过渡动画
-            if (!Global.inSpeed)
+            if (offset)
             {
                 StartCoroutine(showCG());
             }

@@ -10,6 +10,7 @@ public class GroupUp:MonoBehaviour
 
     GameObject player;
     bool have = false;
+    bool offset;
     public int off_y = 2;
 	void Start ()
     {
@@ -18,7 +19,8 @@ public class GroupUp:MonoBehaviour
         {
             off_y = -2;
         }
-        if (!Global.inSpeed)
+        offset = !Global.inSpeed;
+        if (offset)
         {
             initPos();
         }
@@ -36,7 +38,7 @@ public class GroupUp:MonoBehaviour
         {
             have = true;
             //播放过渡动画
-            if (!Global.inSpeed)
+            if (offset)
             {
                 StartCoroutine(showCG());
             }

@@ -8,12 +8,14 @@ public class RoadCG : MonoBehaviour {
 	public int off_y = -1;
 	GameObject player;
 	bool have;
+	bool offset;
 
 	void Start () {
 		player = GameObject.FindWithTag ("Ball");
-		// Tiles are offset only outside speed mode, so showCG and initPos must use the same
-		// condition or tiles stay displaced.
-		if(!Global.inSpeed){
+		// Tiles are offset only outside speed mode; offset keeps that choice, so showCG undoes
+		// exactly what initPos did, even when the piece is reached during a boost.
+		offset = !Global.inSpeed;
+		if(offset){
 			initPos();
 		}
 	}
@@ -25,7 +27,7 @@ public class RoadCG : MonoBehaviour {
 		float dis = transform.position.z - player.transform.position.z;
 		if (dis <= 4) {
 			have = true;
-			if(!Global.inSpeed){
+			if(offset){
 				StartCoroutine(showCG());
 			}
 		}

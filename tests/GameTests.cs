@@ -189,4 +189,37 @@ public class GameTests
         Engine.Frame();
         Assert.Contains(Skin, Scenes.ball.GetComponent<GameCtrl>().matList);
     }
+
+    static bool Flat(RoadLen piece) => piece.GetComponentsInChildren<Transform>().Where(t => t.tag == "Ground").All(t => Math.Abs(t.position.y) < 0.01f);
+
+    [Fact]
+    public void ASpeedPickupGivesFiveSecondsOfLevelFlightThenPutsTheBallThreeAboveGroundAhead()
+    {
+        GameCtrl game = Run.Game(setup: g => g.roadList = new[] { g.roadList[0] }, bare: true);
+        Rigidbody body = Scenes.ball.GetComponent<Rigidbody>();
+        Run.Tap();
+        Run.To(8);
+        Run.Put(game.rocketPrefab, 0.5f, 9);
+        Run.To(9);
+        Assert.True(Global.inSpeed);
+        float y = Run.Ball.position.y;
+        RoadLen[] before = Object.FindObjectsOfType<RoadLen>();
+        Engine.Wait(4.5f);
+        Assert.Equal((0, 20), (body.velocity.y, body.velocity.z));
+        Assert.Equal(y, Run.Ball.position.y, 3);
+        Assert.False(Scenes.ball.GetComponent<SphereCollider>().enabled || Scenes.ball.GetComponent<TrailRenderer>().enabled || body.useGravity);
+
+        for (int i = 0; i < 100 && Global.inSpeed; i++) Engine.Frame();
+        Vector3 p = Run.Ball.position;
+        Assert.Equal(3, p.y);
+        Assert.Contains(GameObject.FindGameObjectsWithTag("Ground"), g => g.transform.position.x == p.x && g.transform.position.z == p.z);
+        Assert.True(Scenes.ball.GetComponent<SphereCollider>().enabled && Scenes.ball.GetComponent<TrailRenderer>().enabled && body.useGravity);
+        Assert.Equal(5, body.velocity.z);
+
+        RoadLen built = Object.FindObjectsOfType<RoadLen>().Except(before).OrderBy(r => r.transform.position.z).First(r => r.transform.position.z > p.z + 4);
+        Run.To(built.transform.position.z + 1);
+        Assert.False(Global.gameOver);
+        Assert.True(Flat(built));
+        Assert.All(Object.FindObjectsOfType<RoadLen>().Where(r => r.transform.position.z < p.z), r => Assert.True(Flat(r)));
+    }
 }

@@ -40,13 +40,13 @@ public static class Run
 
     public static string Score => Ui.scoreTxt.text;
 
-    /// <summary>Plays frames until the ball has reached z, tapping 0.8 before each gap between the road pieces.</summary>
+    /// <summary>Plays frames until the ball has reached z, tapping from 0.8 before each gap between the road pieces.</summary>
     public static void To(float z)
     {
-        for (int i = 0; i < 3000 && Ball.position.z < z; i++)
+        for (int i = 0; i < 3000 && Ball.position.z < z && !Global.gameOver; i++)
         {
             float takeoff = 12 + 7.2f * MathF.Max(0, MathF.Round((Ball.position.z - 12) / 7.2f));
-            Engine.fire = Ball.position.z >= takeoff && Ball.position.z < takeoff + 0.1f;
+            Engine.fire = Ball.position.z >= takeoff && Ball.position.z < takeoff + 0.7f;
             Engine.Frame();
         }
     }
