@@ -65,6 +65,7 @@ public class RoadDrop : MonoBehaviour {
 	}
 
 	void dropOver(Transform o){
+		Destroy(o.gameObject);
 	}
 
 }
