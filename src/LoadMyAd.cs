@@ -33,6 +33,7 @@ public class LoadMyAd:MonoBehaviour
         if (isHaveNet)
         {
             StartCoroutine(LoadTxt());
+            StartCoroutine(NetTimeOut());
         }
         else
         {
@@ -198,6 +199,7 @@ void testShow()
         if (www.error != null)
         {
             print("error");
+            closeAd();
         }
         else
         {
