@@ -18,7 +18,7 @@ public static class Program
         bool tween = args.Contains("tween");
         SceneManager.builder = tween ? Scenes.Tween : Scenes.Game;
         SceneManager.LoadScene(0);
-        Engine.Frame();
+        if (!tween) Engine.Frame();
         Console.WriteLine("commands: tap | wait S | click NAME");
         Console.WriteLine(tween ? Scenes.TweenStatus() : Scenes.Status());
         for (string line; (line = Console.ReadLine()) != null;)

@@ -72,7 +72,8 @@ namespace UnityEngine
         public static float time => frames * step;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<(Object target, float at)> destroys = new List<(Object, float)>();
-        internal static List<(MonoBehaviour owner, IEnumerator body, object wait)> routines = new List<(MonoBehaviour, IEnumerator, object)>();
+        internal static List<(MonoBehaviour owner, IEnumerator body)> routines = new List<(MonoBehaviour, IEnumerator)>();
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Keeps the object out of the scene: a prefab gets no messages and no tag look-up finds it.</summary>
@@ -94,11 +95,11 @@ namespace UnityEngine
             Each("FixedUpdate");
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) body.Step();
             Each("Update");
-            foreach (var routine in routines.ToList())
+            foreach (var (owner, body) in routines.ToList())
             {
-                if (!routines.Contains(routine)) continue;
-                if (routine.owner.destroyed || !routine.owner.gameObject.activeInHierarchy) routines.Remove(routine);
-                else if (routine.wait is WaitForSeconds w ? time >= w.until - 1e-4f : !(routine.wait is WWW www) || www.isDone) Resume(routine);
+                if (!routines.Contains((owner, body))) continue;
+                if (owner.destroyed || !owner.gameObject.activeInHierarchy) routines.Remove((owner, body));
+                else if (body.Current is WaitForSeconds w ? time >= w.until - 1e-4f : !(body.Current is WWW www) || www.isDone) Resume(body);
             }
             DG.Tweening.DOTween.Tick();
             var due = destroys.Where(d => d.at <= time + 1e-4f).ToList();
@@ -123,15 +124,14 @@ namespace UnityEngine
         internal static void Send(Component c, string message, object arg = null)
         {
             if (!messages.TryGetValue((c.GetType(), message), out MethodInfo m))
-                messages[(c.GetType(), message)] = m = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                messages[(c.GetType(), message)] = m = c.GetType().GetMethod(message, Members);
             m?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null);
         }
 
-        internal static void Resume((MonoBehaviour owner, IEnumerator body, object wait) routine)
+        /// <summary>Runs a coroutine on to its next yield; body.Current is what it waits for.</summary>
+        internal static void Resume(IEnumerator body)
         {
-            int i = routines.IndexOf(routine);
-            if (routine.body.MoveNext()) routines[i] = (routine.owner, routine.body, routine.body.Current);
-            else routines.RemoveAt(i);
+            if (!body.MoveNext()) routines.RemoveAll(r => r.body == body);
         }
 
         internal static void Kill(Object target)
@@ -163,7 +163,7 @@ namespace UnityEngine
             GameObject copy = CopyTree(original, null, map);
             foreach (Component k in map.Values.OfType<Component>().Where(k => !(k is Transform)))
                 for (Type t = k.GetType(); t != typeof(Component); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
                         f.SetValue(k, Remap(f.GetValue(k), map));
             return copy;
         }
@@ -201,7 +201,7 @@ namespace UnityEngine
             Type t = value?.GetType();
             if (t == null || !t.IsClass || (t.Attributes & TypeAttributes.Serializable) == 0 || t.Assembly == typeof(object).Assembly) return value;
             object copy = Clone(value);
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            foreach (FieldInfo f in t.GetFields(Members))
                 f.SetValue(copy, Remap(f.GetValue(copy), map));
             return copy;
         }
@@ -314,8 +314,8 @@ namespace UnityEngine
         /// <summary>Runs the routine to its first yield; the engine resumes it once a frame after its wait.</summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            Engine.routines.Add((this, routine, null));
-            Engine.Resume(Engine.routines[^1]);
+            Engine.routines.Add((this, routine));
+            Engine.Resume(routine);
         }
 
         public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.body == routine);
@@ -474,7 +474,7 @@ namespace UnityEngine
         }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {

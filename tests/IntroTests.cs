@@ -105,4 +105,43 @@ public class IntroTests
         Engine.Wait(1);
         for (int i = 0; i < turning.Length; i++) Assert.Equal(i < turning.Length - 1 ? 50 : 1, turning[i].localEulerAngles.y - angles[i], 2);
     }
+
+    static void Near(Vector3 expected, Transform t, Vector3? actual = null) => Assert.True(((actual ?? t.position) - expected).magnitude < 0.01f, t.gameObject.name + (actual ?? t.position));
+
+    [Fact]
+    public void BasicsMovesBothCubesByMinusTwoTwoAndBackForGood()
+    {
+        UnityEngine.SceneManagement.SceneManager.builder = Scenes.Tween;
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Basics basics = Object.FindObjectsOfType<Basics>()[0];
+        Vector3 a = basics.cubeA.position, b = basics.cubeB.position;
+        for (int second = 1; second <= 4; second++)
+        {
+            Engine.Wait(1);
+            Vector3 move = second % 2 == 1 ? new Vector3(-2, 2, 0) : default;
+            Near(a + move, basics.cubeA);
+            Near(b + move, basics.cubeB);
+        }
+    }
+
+    [Fact]
+    public void SequencesMovesUpTurnsSquashesAndSlidesThenYoyosFourTimes()
+    {
+        UnityEngine.SceneManagement.SceneManager.builder = Scenes.Tween;
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Transform target = Object.FindObjectsOfType<Sequences>()[0].target;
+        Vector3 start = target.position;
+        Engine.Wait(1);
+        Assert.Equal((2, 135), (target.position.y, target.localEulerAngles.y));
+        Engine.Wait(1);
+        Near(start + new Vector3(4, 2, 0), target);
+        Assert.Equal(0.2f, target.localScale.y, 3);
+        foreach (float wait in new[] { 2f, 4, 1 })
+        {
+            Engine.Wait(wait);
+            Near(start, target);
+            Near(new Vector3(1, 1, 1), target, target.localScale);
+            Near(default, target, target.localEulerAngles);
+        }
+    }
 }
