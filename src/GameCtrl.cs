@@ -199,11 +199,11 @@ public class GameCtrl : MonoBehaviour
         }
         int n = Random.Range(0, list.Count);
 
-        GameObject waterCube = Instantiate(rocketPrefab);
+        GameObject rocket = Instantiate(rocketPrefab);
 
-        waterCube.transform.SetParent(road.transform);
+        rocket.transform.SetParent(road.transform);
 
-        waterCube.transform.position = new Vector3(0, 0.5f, list[n].transform.position.z);
+        rocket.transform.position = new Vector3(0, 0.5f, list[n].transform.position.z);
 
 
 
@@ -232,11 +232,11 @@ public class GameCtrl : MonoBehaviour
         }
         int n = Random.Range(0, list.Count);
 
-        GameObject waterCube = Instantiate(rainbowPrefab);
+        GameObject rainbow = Instantiate(rainbowPrefab);
 
-        waterCube.transform.SetParent(road.transform);
+        rainbow.transform.SetParent(road.transform);
 
-        waterCube.transform.position = new Vector3(0, 0.5f, list[n].transform.position.z);
+        rainbow.transform.position = new Vector3(0, 0.5f, list[n].transform.position.z);
 
     }
 
@@ -600,12 +600,11 @@ public class GameCtrl : MonoBehaviour
 
         if(goList.Count >0)
         {
-            GameObject go = goList[0];
-            GameObject go2 = goList[goList.Count - 1];
-            print(go.transform.position.z + ":--------safe--z-----------:" + go2.transform.position.z);
-            print(go.transform.position.y + ":--------safe-------------:" + go2.transform.position.y);
-            GameObject safeGo = goList[0];
-            Vector3 pos = safeGo.transform.position;
+            GameObject first = goList[0];
+            GameObject last = goList[goList.Count - 1];
+            print(first.transform.position.z + ":--------safe--z-----------:" + last.transform.position.z);
+            print(first.transform.position.y + ":--------safe-------------:" + last.transform.position.y);
+            Vector3 pos = first.transform.position;
             // Puts the ball 3 units up at that piece's x and z, so it falls onto it.
             pos.y = 3;
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class GroupCG:MonoBehaviour
 {
     GameObject player;
-    bool have = false;
+    bool triggered = false;
     bool offset;
     void Start()
     {
@@ -21,13 +21,13 @@ public class GroupCG:MonoBehaviour
 
     void Update()
     {
-        if (have)
+        if (triggered)
         {
             return;
         }
         if (transform.position.z - player.transform.position.z <= 4)
         {
-            have = true;
+            triggered = true;
             //播放过渡动画
             if (offset)
             {
@@ -39,22 +39,22 @@ public class GroupCG:MonoBehaviour
     }
     void initPos()
     {
-        Transform[] objPoss = GetComponentsInChildren<Transform>();
-        List<Transform> lForBg = new List<Transform>();
-        for (int i = 0; i < objPoss.Length; i++)
+        Transform[] objs = GetComponentsInChildren<Transform>();
+        List<Transform> groups = new List<Transform>();
+        for (int i = 0; i < objs.Length; i++)
         {
-            Transform tf = objPoss[i];
+            Transform tf = objs[i];
             if (tf.tag == "Group")
             {
-                lForBg.Add(tf);
+                groups.Add(tf);
             }
         }
-        SortObjsByDistance(lForBg);
+        SortObjsByHeight(groups);
 
         float endOffset = 0;
-        for (int i = 0; i < lForBg.Count; i++)
+        for (int i = 0; i < groups.Count; i++)
         {
-            Transform tf = lForBg[i];
+            Transform tf = groups[i];
             Vector3 pos = tf.transform.position;
             pos.z += 1 + endOffset;
             tf.transform.position = pos;
@@ -62,7 +62,7 @@ public class GroupCG:MonoBehaviour
 
     }
 
-    void SortObjsByDistance(List<Transform> list)
+    void SortObjsByHeight(List<Transform> list)
     {
 
         list.Sort(delegate(Transform t1, Transform t2)
@@ -78,10 +78,10 @@ public class GroupCG:MonoBehaviour
 
 
         playSound();
-        Transform[] objPoss = GetComponentsInChildren<Transform>();
+        Transform[] objs = GetComponentsInChildren<Transform>();
 
 
-        foreach (Transform cube in objPoss)
+        foreach (Transform cube in objs)
         {
             if (cube.tag == "Group")
             {
@@ -98,8 +98,8 @@ public class GroupCG:MonoBehaviour
     void playSound()
     {
 
-        AudioClip ac = Resources.Load("left") as AudioClip;
-        PlayAudioClip(ac);
+        AudioClip audio = Resources.Load("left") as AudioClip;
+        PlayAudioClip(audio);
     }
     private void PlayAudioClip(AudioClip clip)
     {
@@ -109,14 +109,14 @@ public class GroupCG:MonoBehaviour
         }
 
 
-        AudioSource aSou = gameObject.GetComponent<AudioSource>();
-        if (aSou == null)
+        AudioSource source = gameObject.GetComponent<AudioSource>();
+        if (source == null)
         {
-            aSou = gameObject.AddComponent<AudioSource>();
+            source = gameObject.AddComponent<AudioSource>();
 
         }
-        aSou.clip = clip;
-        aSou.transform.position = transform.position;
-        aSou.Play();
+        source.clip = clip;
+        source.transform.position = transform.position;
+        source.Play();
     }
 }

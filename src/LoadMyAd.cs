@@ -29,8 +29,7 @@ public class LoadMyAd:MonoBehaviour
         }
         close.onClick.AddListener(closeAd);
         img.onClick.AddListener(goUrl);
-        bool isHaveNet = GetNetWorkState();
-        if (isHaveNet)
+        if (GetNetWorkState())
         {
             StartCoroutine(LoadTxt());
             StartCoroutine(NetTimeOut());
@@ -96,8 +95,7 @@ public class LoadMyAd:MonoBehaviour
 
 
 
-            string text = www.text;
-            doWithTxt(text);
+            doWithTxt(www.text);
 
         }
 
@@ -107,7 +105,7 @@ public class LoadMyAd:MonoBehaviour
         string[] rows = s.Split('\n');
         print("len:" + rows.Length);
 
-        ArrayList alForAD = new ArrayList();
+        ArrayList adRows = new ArrayList();
 
         for (int i = 1; i < rows.Length; i++)
         {
@@ -115,29 +113,29 @@ public class LoadMyAd:MonoBehaviour
                 string[] oneRow = rows[i].Split('\t');
                 if (oneRow[0] == "ad_admob" && oneRow[3] == "1")
                 {
-                    alForAD.Add(oneRow);
+                    adRows.Add(oneRow);
 
                     print(i + "--------------" + oneRow[1]);
 
                 }
          
         }
-        print("--------al:" + alForAD.Count + "---");
-        if (alForAD.Count > 0)
+        print("--------al:" + adRows.Count + "---");
+        if (adRows.Count > 0)
         {
 
-            string[] row = (string[])alForAD[UnityEngine.Random.Range(0, alForAD.Count)];
+            string[] row = (string[])adRows[UnityEngine.Random.Range(0, adRows.Count)];
             url = row[2];
 
             string pic = row[1];
             print("-----pic------:" + pic);
-            string sp = pic.Substring(0, pic.IndexOf("."));
-            print("--------local have ---" + sp);
-            Sprite spriteForMyAd = Resources.Load<Sprite>(sp);
+            string picName = pic.Substring(0, pic.IndexOf("."));
+            print("--------local have ---" + picName);
+            Sprite spriteForMyAd = Resources.Load<Sprite>(picName);
             print("--------check  ---" + filePath);
             if (spriteForMyAd != null)
             {
-                print("--------local have ---" + sp);
+                print("--------local have ---" + picName);
                 img.GetComponent<Image>().sprite = spriteForMyAd;
                 ui.showSlefAd();
             }
@@ -211,12 +209,12 @@ void testShow()
                 File.WriteAllBytes(filePath, pngData);
                 print("------save img");
             }
-            Sprite tempSp = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0, 0));
+            Sprite sprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0, 0));
 
 
 
 
-            img.GetComponent<Image>().sprite = tempSp;
+            img.GetComponent<Image>().sprite = sprite;
             Debug.Log("加载完成" + texture2D.width);
             ui.showSlefAd();
 

@@ -11,7 +11,7 @@ public class OrderCG : MonoBehaviour {
 	}
 	public Order[] orderList;
 	GameObject player;
-	bool have;
+	bool triggered;
 
 	// Use this for initialization
 	void Start () {
@@ -26,13 +26,13 @@ public class OrderCG : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (have) {
+		if (triggered) {
 			return;
 		}
 		float dis = transform.position.z - player.transform.position.z;
 		// Runs once, when this object is 4 units or less ahead of the ball on z.
 		if (dis <= 4) {
-			have = true;
+			triggered = true;
 			showCG();
 		}
 	}

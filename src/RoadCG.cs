@@ -7,7 +7,7 @@ public class RoadCG : MonoBehaviour {
 
 	public int off_y = -1;
 	GameObject player;
-	bool have;
+	bool triggered;
 	bool offset;
 
 	void Start () {
@@ -21,12 +21,12 @@ public class RoadCG : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (have) {
+		if (triggered) {
 			return;
 		}
 		float dis = transform.position.z - player.transform.position.z;
 		if (dis <= 4) {
-			have = true;
+			triggered = true;
 			if(offset){
 				StartCoroutine(showCG());
 			}
@@ -46,7 +46,7 @@ public class RoadCG : MonoBehaviour {
 	}	
 
 	//根据每个cube的位置进行排序
-	void SortObjsByDistance(List<Transform> list){
+	void SortObjsByHeight(List<Transform> list){
 		list.Sort (delegate(Transform t1,Transform t2){
 			// Ascending y, so the lowest tiles move first.
 			return t1.position.y.CompareTo(t2.position.y);
@@ -66,7 +66,7 @@ public class RoadCG : MonoBehaviour {
 		// Rising tiles (positive off_y) start below the road and are sorted; otherwise they go in
 		// hierarchy order.
 		if (off_y > 0) {
-			SortObjsByDistance (sortList);
+			SortObjsByHeight (sortList);
 		}
 		for(int i = 0 ; i < sortList.Count ; i++)
 		{

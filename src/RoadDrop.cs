@@ -5,19 +5,19 @@ using DG.Tweening;
 
 public class RoadDrop : MonoBehaviour {
 	GameObject player;
-	bool have;
+	bool triggered;
 	
 	void Start () {
 		player = GameObject.FindWithTag ("Ball");
 	}
 	
 	void Update () {
-		if (have) {
+		if (triggered) {
 			return;
 		}
 		float dis = transform.position.z - player.transform.position.z;
 		if (dis <= 4) {
-			have = true;
+			triggered = true;
 			if(!Global.inSpeed){
 				StartCoroutine(showCG());
 			}
