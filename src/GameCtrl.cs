@@ -59,7 +59,7 @@ public class GameCtrl : MonoBehaviour
     void Start()
     {
 
-        // The stored skin index can equal matList.Length, because openNewPlaer increments it up to
+        // The stored skin index can equal matList.Length, because openNewPlayer increments it up to
         // that value. Any index out of range gets a random skin instead.
         int headIdx = PlayerPrefs.GetInt("headIdx");
 
@@ -125,18 +125,18 @@ public class GameCtrl : MonoBehaviour
         // piece.
         if(Random.Range(0,100) < 40)
         {
-            addRandowWater(road);
+            addRandomWater(road);
         }
 
         if (Random.Range(0, 100) < 10)
         {
 
-            addRandowRainbow(road);
+            addRandomRainbow(road);
         }
 
     }
 
-    void addRandowWater(GameObject road)
+    void addRandomWater(GameObject road)
     {
         List<Transform> list  = new List<Transform>();
 
@@ -177,7 +177,7 @@ public class GameCtrl : MonoBehaviour
 
 
 
-    void addRandowRocket(GameObject road)
+    void addRandomRocket(GameObject road)
     {
         List<Transform> list = new List<Transform>();
 
@@ -210,7 +210,7 @@ public class GameCtrl : MonoBehaviour
 
     }
 
-    void addRandowRainbow (GameObject road)
+    void addRandomRainbow (GameObject road)
     {
         List<Transform> list = new List<Transform>();
 
@@ -616,7 +616,7 @@ public class GameCtrl : MonoBehaviour
 
 
     }
-    void openNewPlaer()
+    void openNewPlayer()
     {
         int headIdx = PlayerPrefs.GetInt("headIdx");
 
@@ -656,7 +656,7 @@ public class GameCtrl : MonoBehaviour
 
         if (Global.deadNum == 3)
         {
-            openNewPlaer();
+            openNewPlayer();
 
         }
 

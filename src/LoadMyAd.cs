@@ -24,7 +24,7 @@ public class LoadMyAd:MonoBehaviour
 
         if (Global.showMyAd)
         {
-            ui.closeSlefAd();
+            ui.closeSelfAd();
             return;
         }
         close.onClick.AddListener(closeAd);
@@ -71,13 +71,13 @@ public class LoadMyAd:MonoBehaviour
         print("------go:" + url);
         Application.OpenURL(url);
         Global.showMyAd = true;//每次打开只播放一次自定义广告
-        ui.closeSlefAd();
+        ui.closeSelfAd();
     }
     void closeAd()
     {
         print("-----click--------");
         Global.showMyAd = true;//每次打开只播放一次自定义广告
-        ui.closeSlefAd();
+        ui.closeSelfAd();
     }
 
     IEnumerator LoadTxt()
@@ -137,7 +137,7 @@ public class LoadMyAd:MonoBehaviour
             {
                 print("--------local have ---" + picName);
                 img.GetComponent<Image>().sprite = spriteForMyAd;
-                ui.showSlefAd();
+                ui.showSelfAd();
             }
             else
             {
@@ -163,7 +163,7 @@ void testShow()
     {
 
         img.GetComponent<Image>().sprite = spriteForMyAd;
-        ui.showSlefAd();
+        ui.showSelfAd();
     }
 
 
@@ -216,7 +216,7 @@ void testShow()
 
             img.GetComponent<Image>().sprite = sprite;
             Debug.Log("加载完成" + texture2D.width);
-            ui.showSlefAd();
+            ui.showSelfAd();
 
         }
     }

@@ -62,13 +62,13 @@ public class UICtrl : MonoBehaviour
         overPanel.SetActive(true);
     }
 
-    public void showSlefAd()
+    public void showSelfAd()
     {
         adPanel.SetActive(true);
     }
 
     // Closing the promo ad is what lets the run start: GameCtrl waits while Global.isFirst is true.
-    public void closeSlefAd()
+    public void closeSelfAd()
     {
         adPanel.SetActive(false);
         Global.isFirst = false;
