@@ -9,7 +9,7 @@ public class GroupUp:MonoBehaviour
 
 
     GameObject player;
-    bool have = false;
+    bool triggered = false;
     bool offset;
     public int off_y = 2;
 	void Start ()
@@ -29,14 +29,14 @@ public class GroupUp:MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-        if(have)
+        if(triggered)
         {
             return;
         }
 
         if(transform.position.z-player.transform.position.z<=4)
         {
-            have = true;
+            triggered = true;
             //播放过渡动画
             if (offset)
             {
@@ -49,20 +49,20 @@ public class GroupUp:MonoBehaviour
 
     void initPos()
     {
-        Transform[] objPoss = GetComponentsInChildren<Transform>();
-        List<Transform> lForBg = new List<Transform>();
-        for (int i = 0; i < objPoss.Length; i++)
+        Transform[] objs = GetComponentsInChildren<Transform>();
+        List<Transform> groups = new List<Transform>();
+        for (int i = 0; i < objs.Length; i++)
         {
-            Transform tf = objPoss[i];
+            Transform tf = objs[i];
             if (tf.tag == "Group")
             {
-                lForBg.Add(tf);
+                groups.Add(tf);
             }
         }
           float endOffset = 0;
-        for (int i = 0; i < lForBg.Count;i++ )
+        for (int i = 0; i < groups.Count;i++ )
         {
-            Transform tf = lForBg[i];
+            Transform tf = groups[i];
             Vector3 pos =tf.transform.position;
             pos.y += off_y+ endOffset;
             tf.transform.position = pos;
@@ -77,10 +77,10 @@ public class GroupUp:MonoBehaviour
 
 
         playSound();
-        Transform[] objPoss = GetComponentsInChildren<Transform>();
+        Transform[] objs = GetComponentsInChildren<Transform>();
 
 
-        foreach (Transform cube in objPoss)
+        foreach (Transform cube in objs)
         {
             if (cube.tag == "Group")
             {
@@ -97,8 +97,8 @@ public class GroupUp:MonoBehaviour
     void playSound()
     {
        
-        AudioClip ac = Resources.Load("up") as AudioClip;
-        PlayAudioClip(ac);
+        AudioClip audio = Resources.Load("up") as AudioClip;
+        PlayAudioClip(audio);
     }
     private void PlayAudioClip(AudioClip clip)
     {
@@ -108,14 +108,14 @@ public class GroupUp:MonoBehaviour
         }
         
 
-        AudioSource aSou = gameObject.GetComponent<AudioSource>();
-        if (aSou == null)
+        AudioSource source = gameObject.GetComponent<AudioSource>();
+        if (source == null)
         {
-            aSou = gameObject.AddComponent<AudioSource>();
+            source = gameObject.AddComponent<AudioSource>();
   
         }
-        aSou.clip = clip;
-        aSou.transform.position = transform.position;
-        aSou.Play();
+        source.clip = clip;
+        source.transform.position = transform.position;
+        source.Play();
     }
 }
