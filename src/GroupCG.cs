@@ -98,7 +98,7 @@ public class GroupCG:MonoBehaviour
     void playSound()
     {
 
-        AudioClip audio = Resources.Load("left") as AudioClip;
+        AudioClip audio = Resources.Load<AudioClip>("left");
         PlayAudioClip(audio);
     }
     private void PlayAudioClip(AudioClip clip)

@@ -97,7 +97,7 @@ public class GroupUp:MonoBehaviour
     void playSound()
     {
        
-        AudioClip audio = Resources.Load("up") as AudioClip;
+        AudioClip audio = Resources.Load<AudioClip>("up");
         PlayAudioClip(audio);
     }
     private void PlayAudioClip(AudioClip clip)

@@ -17,7 +17,7 @@ public class RemoveTxt : MonoBehaviour {
 	void showNum(int n){
 		// numList must hold at least 11 entries: digits 0 to 9 at their own index, and the title
 		// at index 10.
-		GameObject title = (GameObject)Instantiate(numList[10]);
+		GameObject title = Instantiate(numList[10]);
 		title.transform.SetParent (transform);
 		title.transform.position = transform.position;
 		
@@ -26,7 +26,7 @@ public class RemoveTxt : MonoBehaviour {
 		foreach(char c in charArray){
 			// A negative score would put '-' here and int.Parse would throw.
 			int num = int.Parse(c.ToString());
-			GameObject item = (GameObject)Instantiate(numList[num]);
+			GameObject item = Instantiate(numList[num]);
 			item.transform.SetParent (transform);
 			SpriteRenderer r = item.GetComponent<SpriteRenderer>();
 			Vector3 pos = transform.position;

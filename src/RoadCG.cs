@@ -80,7 +80,7 @@ public class RoadCG : MonoBehaviour {
 	}
 
 	void playSound(){
-		AudioClip audio = Resources.Load ("up") as AudioClip;
+		AudioClip audio = Resources.Load<AudioClip>("up");
 		PlayAudioClip (audio);
 	}
 	

@@ -47,7 +47,7 @@ public class RoadDrop : MonoBehaviour {
 	}
 	
 	void playSound(){
-		AudioClip audio = Resources.Load ("up") as AudioClip;
+		AudioClip audio = Resources.Load<AudioClip>("up");
 		PlayAudioClip (audio);
 	}
 	
